@@ -56,18 +56,22 @@ namespace cuckoo_clock
 		            if (minute == "00")
 		            {
 						nowPlaying = true;
-						SoundPlayer player = new SoundPlayer();
-						player.Stream = (Stream)Resources.ResourceManager.GetObject("_" + hour);
-						// PlaySync blocks this timer thread; later ticks keep running on other
-						// threads meanwhile.
-						player.PlaySync();
+						using (SoundPlayer player = new SoundPlayer())
+						using (player.Stream = (Stream)Resources.ResourceManager.GetObject("_" + hour))
+						{
+							// PlaySync blocks this timer thread; later ticks keep running on other
+							// threads meanwhile.
+							player.PlaySync();
+						}
 			        }
 		            else if (minute == "30")
 		            {
 						nowPlaying = true;
-		        	    SoundPlayer player = new SoundPlayer();
-						player.Stream = Properties.Resources._01;
-						player.PlaySync();
+						using (SoundPlayer player = new SoundPlayer())
+						using (player.Stream = Properties.Resources._01)
+						{
+							player.PlaySync();
+						}
 		            }
 				}
 				else
